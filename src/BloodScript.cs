@@ -1,0 +1,43 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Plays the blood animation two seconds after f2 becomes active.
+/// </summary>
+public class BloodScript : MonoBehaviour
+{
+    public GameObject f2;
+
+    private Animation anim;
+    private bool isOne;
+
+    void Start()
+    {
+        this.anim = this.GetComponent<Animation>();
+        isOne = false;
+    }
+
+    void Update()
+    {
+        if (f2.activeSelf && !isOne)
+        {
+            StartCoroutine(CoroutineBloodUp());
+        }
+    }
+
+    /// <summary>
+    /// isOne blocks later starts once the wait is over.
+    /// </summary>
+    protected IEnumerator CoroutineBloodUp()
+    {
+        yield return new WaitForSeconds(2f);
+        this.anim.enabled = true;
+        isOne = true;
+        anim.Play();
+    }
+
+    private void End()
+    {
+        this.anim.enabled = false;
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ButtonClick3 : MonoBehaviour
+{
+    /// <summary>
+    /// OnMouseDown needs a collider on this object to fire.
+    /// </summary>
+    void OnMouseDown()
+    {
+        Application.LoadLevel("end");
+    }
+}
