@@ -9,7 +9,7 @@ using System.Collections.Generic;
 public class CinemaPlayerControl : MonoBehaviour {
 
     public MouseLook1 mouseLock;
-    public MouseLook mouseLockControl;
+    public MouseLook1 mouseLockControl;
 
     public MonoBehaviour obj;
     public GameObject spotLight;
