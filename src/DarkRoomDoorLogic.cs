@@ -41,11 +41,12 @@ public class DarkRoomDoorLogic : MonoBehaviour {
 
 	void Update () {
         currentTime += Time.deltaTime;
-        // Reverts the lamp one second after it turned red; isRed is never cleared here, so the
-        // colour is reassigned each frame and no further flash happens.
+        // Reverts the lamp one second after it turned red and clears isRed, so the next flash
+        // comes once currentTime passes the new endTime.
         if (currentTime > 1.0f && isRed)
         {
             currentMaterial.color = currentColor;
+            isRed = false;
         }
         if (currentTime > endTime && !isRed)
         {
