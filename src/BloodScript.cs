@@ -22,11 +22,12 @@ public class BloodScript : MonoBehaviour
         if (f2.activeSelf && !isOne)
         {
             StartCoroutine(CoroutineBloodUp());
+            isOne = true;
         }
     }
 
     /// <summary>
-    /// isOne blocks later starts once the wait is over.
+    /// Update sets isOne as it starts this, so it runs once.
     /// </summary>
     protected IEnumerator CoroutineBloodUp()
     {

@@ -615,13 +615,8 @@ namespace UnityEngine
 
     public class Animation : Behaviour
     {
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
-            if (isPlaying)
-                return;
-            isPlaying = true;
             Engine.Print($"{name}: animation played");
         }
     }

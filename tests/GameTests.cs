@@ -139,6 +139,7 @@ public class GameTests
             "Father Dead: shown", "Blood: shown", "Door: plays door closing", "Door: open = false", "Blood: animation played",
             "f3: shown", "\"Father: So this is how it ends.\"", "\"Father: I forgive you.\"", "CameraFade: fade out",
             "level Credits loaded", "Credits: 1 of 3 endings reached");
+        Assert.Single(Regex.Matches(output, "Blood: animation played"));
     }
 
     [Fact]
