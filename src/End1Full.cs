@@ -4,13 +4,13 @@ using System.Collections;
 public class End1Full : MonoBehaviour
 {
     private bool isEnd;
-    private bool iss;
+    private bool isStarted;
 
     void Update()
     {
-        if(this.isEnd && !iss)
+        if(this.isEnd && !isStarted)
         {
-            iss = true;
+            isStarted = true;
             StartCoroutine(CoroutineEnd());
         }
     }
