@@ -56,7 +56,7 @@ public class PlayerControll : MonoBehaviour
         if(other.gameObject.name == "end3"){
             sc.enabled = false;
             sc1.enabled = false;
-            hand.gameObject.SetActive(false);
+            hand.SetActive(false);
             cam.transform.eulerAngles = new Vector3(90f, 90f, 0f);
             isDead = true;
             cc.enabled = false;
@@ -77,8 +77,7 @@ public class PlayerControll : MonoBehaviour
         GameObject[] cams = GameObject.FindGameObjectsWithTag("cam");
         foreach (GameObject c in cams)
         {
-            Camera go = c.GetComponent<Camera>();
-            go.enabled = false;
+            c.GetComponent<Camera>().enabled = false;
         }
         string name = "camera" + currentCam;
         Camera camera = GameObject.Find(name).GetComponent<Camera>();
