@@ -31,10 +31,10 @@ public class FatherDialogEnd1 : MonoBehaviour
 
     void Start()
     {
-        // 2. Open the dialogs files.
+        // Open the dialogs files.
         TextAsset f = Resources.Load(DIALOG_FILENAME) as TextAsset;
 
-        // 3. Call the method JsonToDialogs(),
+        // Call the method JsonToDialogs(),
         JsonToDialogs(f.text);
 
         isNext = true;
